@@ -12,17 +12,11 @@ namespace ReportComparer
 
     using Stimulsoft.Base;
     using Stimulsoft.Base.Localization;
-    using Stimulsoft.Controls;
     using Stimulsoft.Controls.DesktopIntegration;
     using Stimulsoft.Controls.Win.DotNetBar;
     using Stimulsoft.Report;
     using Stimulsoft.Report.Compare;
-    using Stimulsoft.Report.Dictionary;
-    using Stimulsoft.Report.Components;
-    using Stimulsoft.Report.Events;
-    using Stimulsoft.Report.Dialogs;
     using Stimulsoft.Report.Units;
-    using Stimulsoft.Report.Styles;
     using Stimulsoft.Report.Helper;
 
     #endregion

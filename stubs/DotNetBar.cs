@@ -1,0 +1,180 @@
+// Stand-in for the toolbar controls of the report library's desktop package, built on the
+// Windows Forms ToolStrip family. The properties that have no ToolStrip meaning are kept as plain
+// properties so that the designer code sets them.
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Stimulsoft.Controls.Win.DotNetBar
+{
+    public enum eButtonStyle
+    {
+        ImageAndText
+    }
+
+    public enum eItemAlignment
+    {
+    }
+
+    public enum eBarType
+    {
+    }
+
+    public enum eDotNetBarStyle
+    {
+    }
+
+    public enum eGrabHandleStyle
+    {
+    }
+
+    public enum eMenuVisibility
+    {
+        VisibleAlways
+    }
+
+    public class Bar : ToolStrip, ISupportInitialize
+    {
+        public eDotNetBarStyle Style { get; set; }
+
+        public eGrabHandleStyle GrabHandleStyle { get; set; }
+
+        public eBarType BarType { get; set; }
+
+        public bool RoundCorners { get; set; }
+
+        public bool AntiAlias { get; set; }
+
+        public void BeginInit()
+        {
+        }
+
+        public void EndInit()
+        {
+        }
+
+        /// <summary>
+        /// A bar holds the controls that its ControlContainerItems show.
+        /// </summary>
+        protected override ControlCollection CreateControlsInstance()
+        {
+            return new ControlCollection(this);
+        }
+    }
+
+    public class BaseItem : ToolStripMenuItem
+    {
+    }
+
+    public class ButtonItem : BaseItem
+    {
+        private ToolStripItem clickedItem;
+
+        public ButtonItem()
+        {
+            // An item whose AutoCollapseOnClick is false leaves the drop-down open when clicked.
+            this.DropDown.ItemClicked += (sender, e) => this.clickedItem = e.ClickedItem;
+            this.DropDown.Closing += (sender, e) => e.Cancel = e.CloseReason == ToolStripDropDownCloseReason.ItemClicked
+                && this.clickedItem is ButtonItem item && !item.AutoCollapseOnClick;
+        }
+
+        public string Tooltip
+        {
+            get
+            {
+                return this.ToolTipText;
+            }
+            set
+            {
+                this.ToolTipText = value;
+            }
+        }
+
+        public bool AutoCheckOnClick
+        {
+            get
+            {
+                return this.CheckOnClick;
+            }
+            set
+            {
+                this.CheckOnClick = value;
+            }
+        }
+
+        public ToolStripItemCollection SubItems
+        {
+            get
+            {
+                return this.DropDownItems;
+            }
+        }
+
+        public bool AutoCollapseOnClick { get; set; } = true;
+
+        /// <summary>
+        /// A fixed width; a height of 1 keeps the bar's height.
+        /// </summary>
+        public Size FixedSize { get; set; }
+
+        public eButtonStyle ButtonStyle { get; set; }
+
+        public eItemAlignment ItemAlignment { get; set; }
+
+        public bool PopupPositionAdjusted { get; set; }
+
+        public bool BeginGroup { get; set; }
+
+        public bool AutoExpandOnClick { get; set; }
+
+        public override Size GetPreferredSize(Size constrainingSize)
+        {
+            Size size = base.GetPreferredSize(constrainingSize);
+            if (!this.FixedSize.IsEmpty)
+            {
+                size.Width = this.FixedSize.Width;
+                if (this.FixedSize.Height > 1)
+                {
+                    size.Height = this.FixedSize.Height;
+                }
+            }
+            return size;
+        }
+    }
+
+    public class LabelItem : BaseItem
+    {
+    }
+
+    public class ControlContainerItem : BaseItem
+    {
+        public Control Control { get; set; }
+
+        public bool AllowItemResize { get; set; }
+
+        public eMenuVisibility MenuVisibility { get; set; }
+
+        public override Size GetPreferredSize(Size constrainingSize)
+        {
+            return this.Control == null ? base.GetPreferredSize(constrainingSize) : this.Control.Size;
+        }
+
+        protected override void OnBoundsChanged()
+        {
+            base.OnBoundsChanged();
+            if (this.Control != null)
+            {
+                this.Control.Location = this.Bounds.Location;
+            }
+        }
+
+        protected override void SetVisibleCore(bool visible)
+        {
+            base.SetVisibleCore(visible);
+            if (this.Control != null)
+            {
+                this.Control.Visible = visible;
+            }
+        }
+    }
+}
