@@ -1,6 +1,7 @@
 // Stand-in for the toolbar controls of the report library's desktop package, built on the
 // Windows Forms ToolStrip family. The properties that have no ToolStrip meaning are kept as plain
 // properties so that the designer code sets them.
+using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
@@ -68,14 +69,13 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 
     public class ButtonItem : BaseItem
     {
-        private ToolStripItem clickedItem;
+        private bool keepOpen;
 
         public ButtonItem()
         {
-            // An item whose AutoCollapseOnClick is false leaves the drop-down open when clicked.
-            this.DropDown.ItemClicked += (sender, e) => this.clickedItem = e.ClickedItem;
-            this.DropDown.Closing += (sender, e) => e.Cancel = e.CloseReason == ToolStripDropDownCloseReason.ItemClicked
-                && this.clickedItem is ButtonItem item && !item.AutoCollapseOnClick;
+            this.DropDown.Opened += (sender, e) => this.keepOpen = false;
+            this.DropDown.Closing += (sender, e) => e.Cancel = this.keepOpen
+                && (e.CloseReason == ToolStripDropDownCloseReason.ItemClicked || e.CloseReason == ToolStripDropDownCloseReason.CloseCalled);
         }
 
         public string Tooltip
@@ -126,6 +126,28 @@ namespace Stimulsoft.Controls.Win.DotNetBar
         public bool BeginGroup { get; set; }
 
         public bool AutoExpandOnClick { get; set; }
+
+        /// <summary>
+        /// An item whose AutoCollapseOnClick is false leaves its drop-down open when clicked: its
+        /// owner refuses to close until the click's mouse-up is over.
+        /// </summary>
+        protected override void OnClick(EventArgs e)
+        {
+            if (!this.AutoCollapseOnClick && this.OwnerItem is ButtonItem owner)
+            {
+                owner.keepOpen = true;
+            }
+            base.OnClick(e);
+        }
+
+        protected override void OnMouseUp(MouseEventArgs e)
+        {
+            base.OnMouseUp(e);
+            if (this.OwnerItem is ButtonItem owner)
+            {
+                owner.keepOpen = false;
+            }
+        }
 
         public override Size GetPreferredSize(Size constrainingSize)
         {
