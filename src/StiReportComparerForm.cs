@@ -176,12 +176,12 @@ namespace ReportComparer
                             labelReportName2 += " :";
 
                             // Paths over 25 characters are shortened to their first three
-                            // characters, "..." and the part from the last backslash on. For
-                            // example, "C:\Reports\Sales\Monthly.mrt" shows as
-                            // "C:\...\Monthly.mrt". The full path goes into the tooltip.
+                            // characters, "..." and the part from the last directory separator
+                            // on. For example, "/home/ann/Reports/Monthly.mrt" shows as
+                            // "/ho.../Monthly.mrt". The full path goes into the tooltip.
                             if (this.urlReport1.Length > 25)
                             {
-                                this.labelFile1Report.Text = this.report1.ReportFile.Substring(0, 3) + "..." + this.report1.ReportFile.Substring(this.urlReport1.LastIndexOf("\\"), this.urlReport1.Length - this.urlReport1.LastIndexOf("\\")) ?? "";
+                                this.labelFile1Report.Text = this.report1.ReportFile.Substring(0, 3) + "..." + this.report1.ReportFile.Substring(this.urlReport1.LastIndexOf(Path.DirectorySeparatorChar), this.urlReport1.Length - this.urlReport1.LastIndexOf(Path.DirectorySeparatorChar)) ?? "";
                                 this.toolTipFilesReport.SetToolTip(this.labelFile1Report, this.urlReport1);
                             }
                             else
@@ -191,7 +191,7 @@ namespace ReportComparer
 
                             if (this.urlReport2.Length > 25)
                             {
-                                this.labelFile2Report.Text = this.report2.ReportFile.Substring(0, 3) + "..." + this.report2.ReportFile.Substring(this.urlReport2.LastIndexOf("\\"), this.urlReport2.Length - this.urlReport2.LastIndexOf("\\")) ?? "";
+                                this.labelFile2Report.Text = this.report2.ReportFile.Substring(0, 3) + "..." + this.report2.ReportFile.Substring(this.urlReport2.LastIndexOf(Path.DirectorySeparatorChar), this.urlReport2.Length - this.urlReport2.LastIndexOf(Path.DirectorySeparatorChar)) ?? "";
                                 this.toolTipFilesReport.SetToolTip(this.labelFile2Report, this.urlReport2);
                             }
                             else

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Stimulsoft.Controls.Win.DotNetBar;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -31,6 +32,39 @@ namespace ReportComparer.Tests
         {
             this.timers.ForEach(timer => timer.Dispose());
             Directory.Delete(this.Folder, true);
+        }
+
+        /// <summary>
+        /// Starts the main window and opens a pair of reports with its Open button, answering the
+        /// password dialog of an .mrx with the password given.
+        /// </summary>
+        protected StiReportComparerForm Open(string first, string second, string password = null)
+        {
+            var form = new StiReportComparerForm();
+            form.Show();
+            this.WhenShown("StiOpenReportsForm", dialog =>
+            {
+                Field<TextBox>(dialog, "textBoxFirstReport").Text = first;
+                Field<TextBox>(dialog, "textBoxSecondReport").Text = second;
+                Field<Button>(dialog, "buttonOk").PerformClick();
+            });
+            this.WhenShown("StiLoadPasswordForm", dialog =>
+            {
+                Field<TextBox>(dialog, "textBoxPassword").Text = password;
+                Field<Button>(dialog, "buttonOk").PerformClick();
+            });
+            Field<ButtonItem>(form, "buttonOpenReports").PerformClick();
+            return form;
+        }
+
+        protected static StiCompareStatusControl List(StiReportComparerForm form)
+        {
+            return Field<StiCompareStatusControl>(form, "compareStatusControl");
+        }
+
+        protected static Button ActionButton(StiCompareControl control, string text)
+        {
+            return Field<FlowLayoutPanel>(control, "panelActions").Controls.OfType<Button>().First(button => button.Text == text);
         }
 
         protected static T Field<T>(object owner, string name)
