@@ -124,7 +124,14 @@ namespace Stimulsoft.Report
                 file.Read(iv, 0, iv.Length);
                 using (var key = new Rfc2898DeriveBytes(password, salt, KeyIterations))
                 {
-                    this.Read(new CryptoStream(file, aes.CreateDecryptor(key.GetBytes(32), iv), CryptoStreamMode.Read), path);
+                    try
+                    {
+                        this.Read(new CryptoStream(file, aes.CreateDecryptor(key.GetBytes(32), iv), CryptoStreamMode.Read), path);
+                    }
+                    catch (Exception e) when (e is CryptographicException || e is System.Xml.XmlException)
+                    {
+                        throw new CryptographicException("The password of " + Path.GetFileName(path) + " is wrong.", e);
+                    }
                 }
             }
         }
