@@ -17,6 +17,15 @@ namespace ReportComparer.Tests
     /// </summary>
     public abstract class FormTests : IDisposable
     {
+        /// <summary>
+        /// The main window's group items, in the toolbar's order.
+        /// </summary>
+        protected static readonly string[] Groups =
+        {
+            "checkBoxReport", "checkBoxComponents", "checkBoxDataSources", "checkBoxDataColumns", "checkBoxDataRelations",
+            "checkBoxBusinessObjects", "checkBoxBusinessObjectsDataColumns", "checkBoxVariables", "checkBoxStyles"
+        };
+
         private readonly List<Timer> timers = new List<Timer>();
 
         protected readonly string Folder = Path.Combine(Path.GetTempPath(), "ReportComparer.Tests", Guid.NewGuid().ToString());

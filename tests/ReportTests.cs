@@ -11,7 +11,7 @@ namespace ReportComparer.Tests
 {
     public class ReportTests : FormTests
     {
-        private const int Differences = 18;
+        private const int Differences = 19;
 
         private string Compress(string name)
         {

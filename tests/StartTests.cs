@@ -8,12 +8,6 @@ namespace ReportComparer.Tests
 {
     public class StartTests : FormTests
     {
-        private static readonly string[] Groups =
-        {
-            "checkBoxReport", "checkBoxComponents", "checkBoxDataSources", "checkBoxDataColumns", "checkBoxDataRelations",
-            "checkBoxBusinessObjects", "checkBoxBusinessObjectsDataColumns", "checkBoxVariables", "checkBoxStyles"
-        };
-
         [Fact]
         public void MainWindowStartsLocalizedWithStoredGroups()
         {
