@@ -113,7 +113,7 @@ namespace Stimulsoft.Controls.Win.DotNetBar
         public bool AutoCollapseOnClick { get; set; } = true;
 
         /// <summary>
-        /// A fixed width; a height of 1 keeps the bar's height.
+        /// A fixed width; the height stays the bar's (the designer gives 1 for it).
         /// </summary>
         public Size FixedSize { get; set; }
 
@@ -155,10 +155,6 @@ namespace Stimulsoft.Controls.Win.DotNetBar
             if (!this.FixedSize.IsEmpty)
             {
                 size.Width = this.FixedSize.Width;
-                if (this.FixedSize.Height > 1)
-                {
-                    size.Height = this.FixedSize.Height;
-                }
             }
             return size;
         }
