@@ -49,7 +49,6 @@ namespace ReportComparer
         {
             InitializeComponent();
 
-            StiSettings.Load();
             for (int index = 0; index < Keys.Length; index++)
             {
                 this.checkBoxes[index] = new CheckBox
