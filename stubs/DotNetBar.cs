@@ -69,13 +69,12 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 
     public class ButtonItem : BaseItem
     {
-        private bool keepOpen;
+        private bool closedByButtonClick;
 
         public ButtonItem()
         {
-            this.DropDown.Opened += (sender, e) => this.keepOpen = false;
-            this.DropDown.Closing += (sender, e) => e.Cancel = this.keepOpen
-                && (e.CloseReason == ToolStripDropDownCloseReason.ItemClicked || e.CloseReason == ToolStripDropDownCloseReason.CloseCalled);
+            this.DropDown.Closed += (sender, e) => this.closedByButtonClick = e.CloseReason == ToolStripDropDownCloseReason.AppClicked
+                && this.Owner != null && this.Bounds.Contains(this.Owner.PointToClient(Control.MousePosition));
         }
 
         public string Tooltip
@@ -128,25 +127,31 @@ namespace Stimulsoft.Controls.Win.DotNetBar
         public bool AutoExpandOnClick { get; set; }
 
         /// <summary>
-        /// An item whose AutoCollapseOnClick is false leaves its drop-down open when clicked: its
-        /// owner refuses to close until the click's mouse-up is over.
+        /// An item whose AutoCollapseOnClick is false shows its owner's open drop-down again once
+        /// the click has closed it, so the menu stays open for that click only.
         /// </summary>
         protected override void OnClick(EventArgs e)
         {
-            if (!this.AutoCollapseOnClick && this.OwnerItem is ButtonItem owner)
-            {
-                owner.keepOpen = true;
-            }
+            ButtonItem owner = this.OwnerItem as ButtonItem;
+            bool keepOpen = !this.AutoCollapseOnClick && owner != null && owner.DropDown.Visible;
             base.OnClick(e);
+            if (keepOpen)
+            {
+                owner.DropDown.BeginInvoke(new MethodInvoker(owner.ShowDropDown));
+            }
         }
 
-        protected override void OnMouseUp(MouseEventArgs e)
+        /// <summary>
+        /// A click on the button closes its open drop-down: the click has closed it before it
+        /// reaches the button, so the button does not open it again.
+        /// </summary>
+        protected override void OnMouseDown(MouseEventArgs e)
         {
-            base.OnMouseUp(e);
-            if (this.OwnerItem is ButtonItem owner)
+            if (!this.closedByButtonClick)
             {
-                owner.keepOpen = false;
+                base.OnMouseDown(e);
             }
+            this.closedByButtonClick = false;
         }
 
         public override Size GetPreferredSize(Size constrainingSize)
