@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
@@ -94,6 +95,31 @@ namespace ReportComparer.Tests
             Assert.Equal(StiReportUnitType.Inches, report2.ReportUnit);
             report2.ReportUnit = StiReportUnitType.Centimeters;
             Assert.DoesNotContain(new StiCompareEngine().CompareReport(report1, report2), compare => compare.ShortMessage.StartsWith("Component \"Footer\""));
+        }
+
+        [Fact]
+        public void CloseAfterAFixAsksToSaveAndCancelKeepsTheWindowWhileYesSavesBoth()
+        {
+            string first = this.Data("First.mrt");
+            string second = this.Data("Second.mrt");
+            var old = new DateTime(2000, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+            File.SetLastWriteTimeUtc(first, old);
+            File.SetLastWriteTimeUtc(second, old);
+            var form = this.Open(first, second);
+            StiCompareControl footer = List(form).GetVisibleControls().First(control => control.Compare.ShortMessage == "Component \"Footer\" is only in First report");
+            ActionButton(footer, "Add").PerformClick();
+
+            this.WhenShown("MessageBoxForm", box => box.Controls.OfType<Button>().First(button => button.Text == "Cancel").PerformClick());
+            Field<ButtonItem>(form, "buttonClose").PerformClick();
+            Assert.True(form.Visible);
+            Assert.Equal(old, File.GetLastWriteTimeUtc(first));
+            Assert.Equal(old, File.GetLastWriteTimeUtc(second));
+
+            this.WhenShown("MessageBoxForm", box => box.Controls.OfType<Button>().First(button => button.Text == "Yes").PerformClick());
+            Field<ButtonItem>(form, "buttonClose").PerformClick();
+            Assert.True(form.IsDisposed);
+            Assert.NotEqual(old, File.GetLastWriteTimeUtc(first));
+            Assert.NotEqual(old, File.GetLastWriteTimeUtc(second));
         }
     }
 }
