@@ -16,11 +16,6 @@ namespace ReportComparer.Tests
             return this.Open(this.Data("First.mrt"), this.Data("Second.mrt"));
         }
 
-        private static StiCompareControl Difference(StiReportComparerForm form, string shortMessage)
-        {
-            return List(form).GetVisibleControls().Single(control => control.Compare.ShortMessage == shortMessage);
-        }
-
         private static string[] Counts(StiReportComparerForm form)
         {
             Field<ButtonItem>(form, "buttonCompareReports").PerformClick();

@@ -71,6 +71,11 @@ namespace ReportComparer.Tests
             return Field<StiCompareStatusControl>(form, "compareStatusControl");
         }
 
+        protected static StiCompareControl Difference(StiReportComparerForm form, string shortMessage)
+        {
+            return List(form).GetVisibleControls().Single(control => control.Compare.ShortMessage == shortMessage);
+        }
+
         protected static Button ActionButton(StiCompareControl control, string text)
         {
             return Field<FlowLayoutPanel>(control, "panelActions").Controls.OfType<Button>().First(button => button.Text == text);

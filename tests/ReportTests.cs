@@ -79,7 +79,7 @@ namespace ReportComparer.Tests
             string second = this.Encrypt("Second.mrt", "secret");
             using (var form = this.Open(first, second, "secret"))
             {
-                StiCompareControl footer = List(form).GetVisibleControls().First(control => control.Compare.ShortMessage == "Component \"Footer\" is only in First report");
+                StiCompareControl footer = Difference(form, "Component \"Footer\" is only in First report");
                 ActionButton(footer, "Add").PerformClick();
                 Field<ButtonItem>(form, "buttonSave").PerformClick();
 
@@ -106,7 +106,7 @@ namespace ReportComparer.Tests
             File.SetLastWriteTimeUtc(first, old);
             File.SetLastWriteTimeUtc(second, old);
             var form = this.Open(first, second);
-            StiCompareControl footer = List(form).GetVisibleControls().First(control => control.Compare.ShortMessage == "Component \"Footer\" is only in First report");
+            StiCompareControl footer = Difference(form, "Component \"Footer\" is only in First report");
             ActionButton(footer, "Add").PerformClick();
 
             this.WhenShown("MessageBoxForm", box => box.Controls.OfType<Button>().First(button => button.Text == "Cancel").PerformClick());
