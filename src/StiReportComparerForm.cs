@@ -115,7 +115,10 @@ namespace ReportComparer
                     this.urlReport2 = form.GetUrlReportRight;
 
                     // Fresh instances are created on every open, so nothing from the previous pair
-                    // carries over.
+                    // carries over. The previous pair is released here, not after loading, because
+                    // comparing and saving use the loaded pair.
+                    this.report1?.Dispose();
+                    this.report2?.Dispose();
                     this.report1 = new StiReport();
                     this.report2 = new StiReport();
 
@@ -154,13 +157,13 @@ namespace ReportComparer
 
                         this.labelName2Report.Visible = true;
 
-                        // Keys are the report file paths. Hashtable.Add throws ArgumentException
-                        // if both reports have the same ReportFile.
+                        // Keys are the report file paths. If both reports have the same ReportFile,
+                        // the second report's key replaces the first's.
                         Hashtable reportKeys = new Hashtable();
                         string keyReport1 = StiLocalizationExt.Get("ReportComparerViewer", "FirstReport");
                         string keyReport2 = StiLocalizationExt.Get("ReportComparerViewer", "SecondReport");
                         reportKeys.Add(this.report1.ReportFile, keyReport1);
-                        reportKeys.Add(this.report2.ReportFile, keyReport2);
+                        reportKeys[this.report2.ReportFile] = keyReport2;
 
                         if (this.report1.ReportName == this.report2.ReportName && reportKeys.Count > 0 || this.report1.ReportName != this.report2.ReportName)
                         {
@@ -205,8 +208,6 @@ namespace ReportComparer
                             this.BuildCompares();
                         }
                     }
-                    this.report1.Dispose();
-                    this.report2.Dispose();
                 }
                 #endregion
             }
@@ -651,6 +652,12 @@ namespace ReportComparer
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                StiAction.ActionEvent -= this.StiAction_ActionEvent;
+                this.report1?.Dispose();
+                this.report2?.Dispose();
             }
             base.Dispose(disposing);
         }

@@ -152,10 +152,11 @@ namespace Stimulsoft.Report
         }
 
         /// <summary>
-        /// The template is plain data, so it stays usable after Dispose.
+        /// Releases the template; the report is not usable after this.
         /// </summary>
         public void Dispose()
         {
+            this.document = null;
         }
 
         private void Read(Stream stream, string path)

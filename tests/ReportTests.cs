@@ -46,6 +46,11 @@ namespace ReportComparer.Tests
                 Assert.True(Field<ButtonItem>(form, "buttonCompareReports").Enabled);
                 Assert.Equal(Differences, List(form).CountCompares());
             }
+            using (var form = this.Open(first, first))
+            {
+                Assert.True(Field<ButtonItem>(form, "buttonCompareReports").Enabled);
+                Assert.Equal(0, List(form).CountCompares());
+            }
         }
 
         [Fact]
