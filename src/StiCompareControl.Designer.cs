@@ -126,7 +126,7 @@ namespace ReportComparer
 					this.labelComment.Height = 100;
 				}
 
-				var toolTip = new ToolTip();
+				var toolTip = new ToolTip(this.components);
 				toolTip.SetToolTip(actionButton, action.Description);
 
 				if (compareStatusControl.CountCompares(compare.GetType().Name, compare.Report1) < 2 && action is StiCopyAllAction)
@@ -189,7 +189,7 @@ namespace ReportComparer
 		/// <summary> 
 		/// Required designer variable.
 		/// </summary>
-		private System.ComponentModel.IContainer components = null;
+		private System.ComponentModel.IContainer components = new System.ComponentModel.Container();
 
 		private System.Windows.Forms.Panel panel1;
 		private System.Windows.Forms.PictureBox pictureBoxMessage;

@@ -336,6 +336,8 @@ namespace ReportComparer
 				}
 			}
 
+			// The previous page's items are released; Clear below only takes them off the panel.
+			this.listVisibleControles?.ForEach(control => control.Dispose());
 			this.listVisibleControles = visibleControls;
 
 			this.listBoxItems.SuspendLayout();

@@ -70,8 +70,10 @@ namespace ReportComparer.Tests
                 Assert.Equal("Total:51. 1 - 50", Field<Label>(list, "textBlockRange").Text);
                 Assert.Equal(50, list.GetVisibleControls().Count);
                 Assert.False(Field<Button>(list, "buttonPrevious").Enabled);
+                var firstPage = list.GetVisibleControls();
 
                 Field<Button>(list, "buttonNext").PerformClick();
+                Assert.All(firstPage, control => Assert.True(control.IsDisposed));
                 Assert.Equal("Total:51. 51 - 51", Field<Label>(list, "textBlockRange").Text);
                 Assert.Equal("51. High! Variable \"V51\" is only in First report", Field<Label>(list.GetVisibleControls().Single(), "textBlockShortMessage").Text);
                 Assert.True(Field<Button>(list, "buttonPrevious").Enabled);
