@@ -28,27 +28,27 @@ namespace ReportComparer
 			this.compare = compare;
 			this.comparesControl = compareStatusControl;
 
-			var statusIcon = new System.Text.StringBuilder();
-			statusIcon.Append(number.ToString() + ". ");
+			var shortMessage = new System.Text.StringBuilder();
+			shortMessage.Append(number.ToString() + ". ");
 
 			switch (compare.Status)
 			{
 				case StiCompareStatus.High:
-					statusIcon.Append("High! ");
+					shortMessage.Append("High! ");
 					break;
 
 				case StiCompareStatus.Low:
-					statusIcon.Append("Low! ");
+					shortMessage.Append("Low! ");
 					break;
 
 				case StiCompareStatus.Middle:
-					statusIcon.Append("Middle! ");
+					shortMessage.Append("Middle! ");
 					break;
 			}
 
-			string typeComponent = compare.GetType().Name;
+			string compareName = compare.GetType().Name;
 
-			switch (typeComponent)
+			switch (compareName)
 			{
 				case "StiReportPropertiesCompare":
 					pictureBoxMessage.Image = Properties.Resources.Report;
@@ -97,8 +97,8 @@ namespace ReportComparer
 					break;
 			}
 
-			statusIcon.Append(compare.ShortMessage);
-			this.textBlockShortMessage.Text = statusIcon.ToString();
+			shortMessage.Append(compare.ShortMessage);
+			this.textBlockShortMessage.Text = shortMessage.ToString();
 
 			this.textBlockLongMessage.Text = compare.LongMessage;
 
@@ -148,9 +148,9 @@ namespace ReportComparer
 							{
 								bool isAction = true;
 
-								foreach (StiAction action1 in control.compare.Actions)
+								foreach (StiAction controlAction in control.compare.Actions)
 								{
-									if (!action1.Enabled)
+									if (!controlAction.Enabled)
 									{
 										isAction = false;
 										break;

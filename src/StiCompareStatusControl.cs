@@ -19,7 +19,7 @@ namespace ReportComparer
 		private List<StiCompare> lowList;
 		private List<StiCompare> middleList;
 
-		private List<StiCompareControl> listVisibleControles;
+		private List<StiCompareControl> listVisibleControls;
 
 		#region Compared types
 		private bool checkReport = true;
@@ -323,11 +323,11 @@ namespace ReportComparer
 					{
 						if (control is Panel)
 						{
-							foreach (Control control1 in control.Controls)
+							foreach (Control child in control.Controls)
 							{
-								if (control1 is Button)
+								if (child is Button)
 								{
-									control1.Focus();
+									child.Focus();
 									break;
 								}
 							}
@@ -337,8 +337,8 @@ namespace ReportComparer
 			}
 
 			// The previous page's items are released; Clear below only takes them off the panel.
-			this.listVisibleControles?.ForEach(control => control.Dispose());
-			this.listVisibleControles = visibleControls;
+			this.listVisibleControls?.ForEach(control => control.Dispose());
+			this.listVisibleControls = visibleControls;
 
 			this.listBoxItems.SuspendLayout();
 			this.listBoxItems.Controls.Clear();
@@ -359,7 +359,7 @@ namespace ReportComparer
 
 		public List<StiCompareControl> GetVisibleControls()
 		{
-			return this.listVisibleControles;
+			return this.listVisibleControls;
 		}
 
 		public List<StiCompare> GetCompareList()

@@ -231,7 +231,7 @@ namespace ReportComparer
             Windows7Taskbar.ShowTaskbarProgress(this.Handle, Windows7Taskbar.ThumbnailProgressState.Indeterminate);
             // Each flag says whether a difference group is included. The values come from the
             // group items, which ThisLoad restores from settings.
-            bool reportUnit = this.checkBoxReport.Checked;
+            bool report = this.checkBoxReport.Checked;
             bool components = this.checkBoxComponents.Checked;
             bool dataSources = this.checkBoxDataSources.Checked;
             bool dataColumns = this.checkBoxDataColumns.Checked;
@@ -241,7 +241,7 @@ namespace ReportComparer
             bool variables = this.checkBoxVariables.Checked;
             bool styles = this.checkBoxStyles.Checked;
 
-            this.compareStatusControl.BuildCompares(this.report1, this.report2, reportUnit, components, dataSources, dataColumns,
+            this.compareStatusControl.BuildCompares(this.report1, this.report2, report, components, dataSources, dataColumns,
                 dataRelations, businessObjects, dataColumnsBusinessObjects, variables, styles);
 
             // Refreshing the counts rewrites each group item's Tag, which the group click handlers
@@ -559,7 +559,7 @@ namespace ReportComparer
             Windows7Taskbar.ShowTaskbarProgress(this.Handle, Windows7Taskbar.ThumbnailProgressState.Indeterminate);
             // These are the same flags that buttonCompareReports_Click reads. Both paths must pass
             // them in the same order that compareStatusControl.BuildCompares expects.
-            bool reportUnit = this.checkBoxReport.Checked;
+            bool report = this.checkBoxReport.Checked;
             bool components = this.checkBoxComponents.Checked;
             bool dataSources = this.checkBoxDataSources.Checked;
             bool dataColumns = this.checkBoxDataColumns.Checked;
@@ -569,7 +569,7 @@ namespace ReportComparer
             bool variables = this.checkBoxVariables.Checked;
             bool styles = this.checkBoxStyles.Checked;
 
-            this.compareStatusControl.BuildCompares(this.report1, this.report2, reportUnit, components, dataSources, dataColumns,
+            this.compareStatusControl.BuildCompares(this.report1, this.report2, report, components, dataSources, dataColumns,
                 dataRelations, businessObjects, dataColumnsBusinessObjects, variables, styles);
 
             this.RefreshCountsGroupCompare();
