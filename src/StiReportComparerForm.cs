@@ -184,7 +184,7 @@ namespace ReportComparer
                             // "/ho.../Monthly.mrt". The full path goes into the tooltip.
                             if (this.urlReport1.Length > 25)
                             {
-                                this.labelFile1Report.Text = this.report1.ReportFile.Substring(0, 3) + "..." + this.report1.ReportFile.Substring(this.urlReport1.LastIndexOf(Path.DirectorySeparatorChar), this.urlReport1.Length - this.urlReport1.LastIndexOf(Path.DirectorySeparatorChar)) ?? "";
+                                this.labelFile1Report.Text = this.report1.ReportFile.Substring(0, 3) + "..." + this.report1.ReportFile.Substring(this.urlReport1.LastIndexOf(Path.DirectorySeparatorChar), this.urlReport1.Length - this.urlReport1.LastIndexOf(Path.DirectorySeparatorChar));
                                 this.toolTipFilesReport.SetToolTip(this.labelFile1Report, this.urlReport1);
                             }
                             else
@@ -194,7 +194,7 @@ namespace ReportComparer
 
                             if (this.urlReport2.Length > 25)
                             {
-                                this.labelFile2Report.Text = this.report2.ReportFile.Substring(0, 3) + "..." + this.report2.ReportFile.Substring(this.urlReport2.LastIndexOf(Path.DirectorySeparatorChar), this.urlReport2.Length - this.urlReport2.LastIndexOf(Path.DirectorySeparatorChar)) ?? "";
+                                this.labelFile2Report.Text = this.report2.ReportFile.Substring(0, 3) + "..." + this.report2.ReportFile.Substring(this.urlReport2.LastIndexOf(Path.DirectorySeparatorChar), this.urlReport2.Length - this.urlReport2.LastIndexOf(Path.DirectorySeparatorChar));
                                 this.toolTipFilesReport.SetToolTip(this.labelFile2Report, this.urlReport2);
                             }
                             else
@@ -416,7 +416,6 @@ namespace ReportComparer
         }
         #endregion
 
-        //Save status of save
         private void StiAction_ActionEvent(object sender, EventArgs e)
         {
             // Any StiAction raised anywhere marks the reports as changed by enabling Save, and the
